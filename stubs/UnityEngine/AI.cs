@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not the engine: an agent that walks straight over the flat
-// floor to its destination, as there is no navigation mesh.
+// A plain stand-in for the Unity engine: an agent walks straight to its destination, with no nav mesh.
 using System;
 
 namespace UnityEngine.AI;

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not the engine: the build's scenes, whose names the host sets
-// and whose objects it lays out when sceneLoaded is raised.
+// A plain stand-in for the Unity engine: the host names the build's scenes and lays out each one loaded.
 using System;
 
 namespace UnityEngine.SceneManagement;
@@ -19,7 +18,6 @@ public static class SceneManager
     public static Scene GetActiveScene() => active;
     public static void LoadScene(string sceneName) => LoadScene(Array.IndexOf(buildScenes, sceneName));
 
-    // Ends every object of the current scene and makes the new one active.
     public static void LoadScene(int sceneBuildIndex)
     {
         Engine.objects.ForEach(o => o.destroyed = true);

@@ -1,9 +1,8 @@
-// A plain stand-in for the Unity engine, not the engine: what the game's scripts call, and Engine.Run,
-// Engine.Frame, Input.Click and Animator.Play for the host. It prints what a player sees or hears.
+// A plain stand-in for the Unity engine, not the engine: what the scripts call, Engine.Run and Frame,
+// Input.Click and Animator.Play for the host. It prints what a player would see or hear.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -48,7 +47,6 @@ public class GameObject : Object
     }
 
     public T GetComponent<T>() where T : Component => (T)components.FirstOrDefault(c => c is T && !c.destroyed);
-    public bool CompareTag(string tag) => this.tag == tag;
 }
 
 public class Component : Object
@@ -59,10 +57,10 @@ public class Component : Object
     internal bool live => !gone && gameObject.activeSelf;
 
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-    // The world is flat: no object has a parent or children.
+    // The world is flat: no parents, no children.
     public T GetComponentInChildren<T>() where T : Component => GetComponent<T>();
     public T GetComponentInParent<T>() where T : Component => GetComponent<T>();
-    public bool CompareTag(string tag) => gameObject.CompareTag(tag);
+    public bool CompareTag(string tag) => gameObject.tag == tag;
 }
 
 public class Transform : Component
@@ -76,34 +74,18 @@ public class MonoBehaviour : Component
 {
     internal bool started;
 
-    // Runs at once up to the first yield.
     public void StartCoroutine(IEnumerator routine)
     {
-        var coroutine = new Coroutine { owner = this, routine = routine };
-        Engine.coroutines.Add(coroutine);
-        coroutine.Step();
-    }
-}
-
-class Coroutine
-{
-    internal MonoBehaviour owner;
-    internal IEnumerator routine;
-    internal float until;
-    internal bool done;
-
-    internal void Step()
-    {
-        done = !routine.MoveNext();
-        until = Engine.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0);
+        if (routine.MoveNext())
+            Engine.coroutines.Add((this, routine));
     }
 }
 
 public class WaitForSeconds
 {
-    internal readonly float seconds;
+    internal readonly float until;
 
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
+    public WaitForSeconds(float seconds) => until = Engine.time + seconds;
 }
 
 public static class Engine
@@ -111,7 +93,7 @@ public static class Engine
     public const float frameLength = 0.02f;
     static int frames;
     internal static readonly List<GameObject> objects = new();
-    internal static readonly List<Coroutine> coroutines = new();
+    internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new();
 
     public static float time => frames * frameLength;
 
@@ -132,11 +114,9 @@ public static class Engine
         Physics.SendTriggers();
         foreach (var script in Live<MonoBehaviour>())
             Send(script, "Update");
-        // A wait resumes on the first frame at or past its time.
-        foreach (var coroutine in coroutines.ToArray())
-            if (!coroutine.done && !coroutine.owner.gone && time + 1e-4f >= coroutine.until)
-                coroutine.Step();
-        coroutines.RemoveAll(c => c.done || c.owner.gone);
+        foreach (var (owner, routine) in coroutines.ToArray())
+            if (owner.gone || time + 1e-4f >= ((WaitForSeconds)routine.Current).until && !routine.MoveNext())
+                coroutines.Remove((owner, routine));
         foreach (var agent in Live<AI.NavMeshAgent>())
             agent.Walk(frameLength);
         Input.pressed = false;
@@ -145,7 +125,6 @@ public static class Engine
     internal static List<T> Live<T>() where T : Component =>
         objects.ToArray().SelectMany(o => o.components.ToArray()).OfType<T>().Where(c => c.live).ToList();
 
-    // Calls a message by name, private ones too, while its component is alive on an active object.
     internal static void Send(Component component, string message, params object[] args)
     {
         var method = component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -166,7 +145,7 @@ public struct Vector3
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
+    public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
 }
 
 public static class Debug
@@ -183,7 +162,6 @@ public static class Random
     public static int Range(int min, int max) => random.Next(min, max);
 }
 
-// A box of the given size around its object's position.
 public class Collider : Component
 {
     public Vector3 size = new(1, 1, 1);
@@ -220,35 +198,28 @@ public static class Physics
     public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
     {
         hit = default;
-        foreach (var collider in Engine.Live<Collider>())
+        foreach (var box in Engine.Live<Collider>())
         {
-            Vector3 centre = collider.transform.position, half = collider.size * 0.5f;
-            float top = centre.y + half.y, distance = ray.origin.y - top;
-            if (Math.Abs(ray.origin.x - centre.x) < half.x && Math.Abs(ray.origin.z - centre.z) < half.z && distance >= 0 && distance <= maxDistance)
+            var apart = ray.origin - box.transform.position;
+            float over = apart.y - box.size.y / 2;
+            if (Math.Abs(apart.x) < box.size.x / 2 && Math.Abs(apart.z) < box.size.z / 2 && over >= 0 && over <= maxDistance)
             {
-                maxDistance = distance;
-                hit = new RaycastHit { point = new(ray.origin.x, top, ray.origin.z), transform = collider.transform };
+                maxDistance = over;
+                hit = new RaycastHit { point = ray.origin + Vector3.down * over, transform = box.transform };
             }
         }
         return hit.transform != null;
     }
 
-    // A pair sends messages while one of them is a trigger and one of the two objects has a Rigidbody.
+    // Pairs where one is a trigger and one of the two objects has a Rigidbody.
     internal static void SendTriggers()
     {
         var colliders = Engine.Live<Collider>();
-        var now = new HashSet<(Collider, Collider)>();
-        for (int i = 0; i < colliders.Count; i++)
-            foreach (var b in colliders.Skip(i + 1))
-            {
-                var a = colliders[i];
-                if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps(b)
-                    && (a.GetComponent<Rigidbody>() ?? b.GetComponent<Rigidbody>()) != null)
-                    now.Add((a, b));
-            }
+        var now = colliders.SelectMany((a, i) => colliders.Skip(i + 1).Select(b => (a, b))).Where(p => (p.a.isTrigger || p.b.isTrigger)
+            && p.a.gameObject != p.b.gameObject && p.a.Overlaps(p.b) && (p.a.GetComponent<Rigidbody>() ?? p.b.GetComponent<Rigidbody>()) != null).ToHashSet();
         var before = touching;
         touching = now;
-        foreach (var pair in now.ToArray())
+        foreach (var pair in now)
         {
             if (!before.Contains(pair))
                 Tell(pair, "OnTriggerEnter");
@@ -259,7 +230,6 @@ public static class Physics
                 Tell(pair, "OnTriggerExit");
     }
 
-    // Sends to every script on both objects, each given the other's collider.
     static void Tell((Collider, Collider) pair, string message)
     {
         foreach (var (self, other) in new[] { pair, (pair.Item2, pair.Item1) })
@@ -274,7 +244,7 @@ public class Camera : Component
 
     void Awake() => main = this;
 
-    // The screen point (x, y) looks straight down at world (x, z).
+    // The screen point (x, y) looks down at world (x, z).
     public Ray ScreenPointToRay(Vector3 point) => new Ray { origin = new(point.x, transform.position.y, point.y) };
 }
 
@@ -283,7 +253,6 @@ public static class Input
     public static Vector3 mousePosition;
     internal static bool pressed;
 
-    // The host presses the left button at a screen point, for the next frame.
     public static void Click(float x, float y) => (mousePosition, pressed) = (new(x, y, 0), true);
     public static bool GetMouseButtonDown(int button) => button == 0 && pressed;
 }
@@ -296,7 +265,7 @@ public class Animator : Component
     public void SetBool(string name, bool value) => bools[name] = value;
     public bool GetBool(string name) => bools.GetValueOrDefault(name);
     public void SetTrigger(string name) => Console.WriteLine(gameObject.name + " trigger " + name);
-    // The host sets the playing state, standing in for the animation clips.
+    // Set by the host, in place of the animation clips.
     public void Play(string stateName) => state = stateName;
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
 }
@@ -312,7 +281,6 @@ public class StateMachineBehaviour
 {
 }
 
-// A blank placeholder with a name.
 public class AudioClip : Object
 {
     public AudioClip(string name) => this.name = name;
