@@ -24,14 +24,14 @@ public class PasswordDoor : Interactable
     }
 
     /// <summary>
-    /// A suspicious player returns before opened is cleared, so the door keeps waiting; otherwise
-    /// it opens once and opened resets.
+    /// Any other collider or a suspicious player returns before opened is cleared, so the door keeps
+    /// waiting; otherwise it opens once and opened resets.
     /// </summary>
     void OnTriggerStay(Collider col)
     {
         if (opened)
         {
-            if (col.transform.GetComponent<PlayerControl>().suspicious)
+            if (!col.CompareTag("Player") || col.transform.GetComponent<PlayerControl>().suspicious)
                 return;
             StartCoroutine(Open());
 
