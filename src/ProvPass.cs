@@ -22,6 +22,7 @@ public class ProvPass : Interactable
         door.GetComponent<MeshRenderer>().material.color = Color.green;
         GetComponent<MeshRenderer>().material.color = Color.green;
         SoundManager.instance.PlaySingle(0);
+        Destroy(this);
     }
 
     void OnTriggerEnter(Collider col)
