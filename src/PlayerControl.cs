@@ -14,9 +14,9 @@ public class PlayerControl : MonoBehaviour {
     void Start () {
         anim = GetComponentInChildren<Animator>();
         agent = GetComponent<NavMeshAgent>();
-        jojo = GetComponentInChildren<SkinnedMeshRenderer>();
+        bodyRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
     }
-    SkinnedMeshRenderer jojo;
+    SkinnedMeshRenderer bodyRenderer;
     public GameObject[] elementos;
     public GameObject particles;
     int elem = 0;
@@ -41,7 +41,7 @@ public class PlayerControl : MonoBehaviour {
                     agent.destination = hit.point;
                     else
                     {
-                        StartCoroutine(transmisison());
+                        StartCoroutine(Transmit());
                         corners = hit.transform.GetComponent<Transmission>().corners;
                         elem = hit.transform.GetComponent<Transmission>().elem;
                     }
@@ -64,7 +64,7 @@ public class PlayerControl : MonoBehaviour {
     /// <summary>
     /// The player stays suspicious through the trip and for 3 s after arriving.
     /// </summary>
-    IEnumerator transmisison()
+    IEnumerator Transmit()
     {
         entrou = true;
         // Copied now, because leaving the trigger while moving sets targetTransmission to null.
@@ -74,7 +74,7 @@ public class PlayerControl : MonoBehaviour {
         yield return new WaitForSeconds(0.7f);
         agent.enabled = false;
         elementos[elem].SetActive(true);
-        jojo.enabled = false;
+        bodyRenderer.enabled = false;
         SoundManager.instance.PlayTransmission(elem);
         for(int i = 0; i < corners.Length;i++)
         {
@@ -88,7 +88,7 @@ public class PlayerControl : MonoBehaviour {
         }
         entrou = false;
         yield return new WaitForSeconds(0.05f);
-        jojo.enabled = true;
+        bodyRenderer.enabled = true;
         SoundManager.instance.stopTransmission();
         elementos[elem].SetActive(false);
         transform.position = targ;
