@@ -1,4 +1,4 @@
-// One short test a job: each lays out the level as the example does and plays it with clicks and waits.
+// Each test lays out the level as the example does and plays it with clicks and waits.
 using System;
 using System.IO;
 using System.Linq;
