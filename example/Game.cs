@@ -94,7 +94,7 @@ public static class Game
         // The guard's trigger is its view, and its patrol crosses Transmission B.
         guard = Walker(Box(Place("Guard", 14, 0, 8), 4, 1, 4, true));
         guard.AddComponent<Walk>().points = new[] { Place("Patrol 0", 8, 0, 2).transform, Place("Patrol 1", 8, 0, 14).transform, Place("Patrol 2", 14, 0, 8).transform };
-        guard.AddComponent<Visoa>().excl = Hidden("Exclamation");
+        guard.AddComponent<Vision>().excl = Hidden("Exclamation");
 
         door = Box(Place("Door", 0, 0, -10), 4, 1, 2, true);
         door.AddComponent<MeshRenderer>();

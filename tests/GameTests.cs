@@ -93,7 +93,7 @@ public class GameTests
     {
         Game.PlayIntro();
         var guard = Game.guard;
-        var exclamation = guard.GetComponent<Visoa>().excl;
+        var exclamation = guard.GetComponent<Vision>().excl;
         Game.Click(8, 8);
         Engine.Run(8);
         Assert.False(exclamation.activeSelf);

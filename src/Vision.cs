@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Visoa : MonoBehaviour
+public class Vision : MonoBehaviour
 {
     Animator anim;
     public GameObject excl;
